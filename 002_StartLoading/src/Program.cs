@@ -30,13 +30,13 @@ namespace StartLoading
 
             //配置安装管理器，并执行检查安装功能
             SoftSetupManager uptmanager = new SoftSetupManager(updfiledir, 
-                Application.StartupPath + @"\infobox.exe");
-            Console.WriteLine("infobox.exe path: "+ Application.StartupPath + @"\infobox.exe");
+                Application.StartupPath + @"\InfoBox.exe");
+            Console.WriteLine("infobox.exe path: "+ Application.StartupPath + @"\InfoBox.exe");
             //如果没有新版本安装或更新，则启动主程序
             if (uptmanager.CheckSetup(ver) == CheckSetupRst.NoUpdate)
             {
                 Process.Start(Application.StartupPath + @"\lxlogo.exe"); //启动logo
-                Process.Start(Application.StartupPath + @"\Infobox.exe"); //启动信息盒子
+                Process.Start(Application.StartupPath + @"\InfoBox.exe"); //启动信息盒子
             }
 
 

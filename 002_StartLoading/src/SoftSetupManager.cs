@@ -36,7 +36,7 @@ namespace StartLoading
                     //有新安装文件
                     if (setupver.IsNewThan(curSoftVer))
                     {
-                        Console.WriteLine("开始安装版本"+curSoftVer.ToString());
+                        Console.WriteLine("开始安装版本"+setupver.ToString());
                         StartSetup();
                         return CheckSetupRst.NeedSetup;
                     }
@@ -50,7 +50,7 @@ namespace StartLoading
                     //有新升级文件
                     if (updatever.IsNewThan(curSoftVer))
                     {
-                        Console.WriteLine("开始安装版本" + curSoftVer.ToString());
+                        Console.WriteLine("开始安装版本" + updatever.ToString());
                         StartUpdate();
                         return CheckSetupRst.NeedUpdate;
                     }

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using IBContract;
+using StartLoading;
 
 namespace WaitRun
 {
@@ -24,14 +24,14 @@ namespace WaitRun
 				{
 					// GetProcessById throws ArgumentException once the process has exited; that
 					// exception is the normal exit path from this loop into the version check.
-					Process.GetProcessById(pidToWait);
+					Process.GetProcessById(pidToWait).Dispose();
 					var timeSpan = DateTime.Now - st;
 					// outtime is compared in seconds, so the wait gives up after 3000 seconds.
 					if (timeSpan.TotalSeconds > outtime)
 					{
 						return;
 					}
-					Console.WriteLine("等待揽讯安装结束{0}秒...", (DateTime.Now - st).Seconds);
+					Console.WriteLine("等待揽讯安装结束{0}秒...", (int)timeSpan.TotalSeconds);
 					Thread.Sleep(interval);
 				}
 			}
