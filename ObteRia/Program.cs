@@ -18,7 +18,7 @@ namespace ObteRia
                 return;
 
             }
-            string url = System.Web.HttpUtility.UrlDecode(args[0]);
+            string url = HttpUtility.UrlDecode(args[0]);
             url = url.Remove(0, 11);
             if (WinMessageUtil.FindWindow32(null, "InfoBox") > 0)
             {

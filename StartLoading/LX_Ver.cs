@@ -96,11 +96,9 @@ namespace StartLoading
         public static LX_Ver Parse(string verstr)
         {
             string[] strvers = verstr.Split(new char[]{'.'});
-            LX_Ver nLxVer = new LX_Ver(int.Parse(strvers[0]), 
+            return new LX_Ver(int.Parse(strvers[0]), 
                 int.Parse(strvers[1]),
                 int.Parse(strvers[2]));
-
-            return nLxVer;
         }
 
         public static LX_Ver TransFVtoLV(System.Diagnostics.FileVersionInfo fv)

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
-using StartLoading;
 using System.Diagnostics;
 
 namespace StartLoading
@@ -24,8 +23,8 @@ namespace StartLoading
 
 
             //创建当前文件的版本信息
-            StartLoading.AboutDocument about = new AboutDocument("../about.xml");
-            StartLoading.LX_Ver ver = about.Version;
+            AboutDocument about = new AboutDocument("../about.xml");
+            LX_Ver ver = about.Version;
 
 
             //配置安装管理器，并执行检查安装功能

@@ -58,7 +58,7 @@ namespace StartLoading
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine(ex.ToString());
+                Console.WriteLine(ex.ToString());
             }
             return CheckSetupRst.NoUpdate;
         }
@@ -121,10 +121,6 @@ namespace StartLoading
             if (setupfile == "")
                 throw new Exception("异常，安装失败，没有找到安装文件！");
 
-
-            LX_Ver newver = LX_Ver.TransFVtoLV(FileVersionInfo.GetVersionInfo(setupfile));
-
-
             Process.Start(setupfile);
         }
 
@@ -135,10 +131,8 @@ namespace StartLoading
         {
             string updatefile = GetCurUpdateFileName();
             if (updatefile == "")
-                throw new Exception(string.Format("异常，更新失败，没有更新文件！"));
+                throw new Exception("异常，更新失败，没有更新文件！");
 
-
-            LX_Ver newver = LX_Ver.TransFVtoLV(FileVersionInfo.GetVersionInfo(updatefile));
             Process p = Process.Start(updatefile); //启动自动更新进程
             p.WaitForExit();
 
