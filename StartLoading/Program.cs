@@ -17,8 +17,8 @@ namespace StartLoading
 
             Console.WriteLine(Application.StartupPath);
             Directory.SetCurrentDirectory(Application.StartupPath);
-            RegistryKey commomappdate = Registry.CurrentUser.OpenSubKey(@"software\microsoft\windows\currentversion\explorer\shell folders");
-            string userextpath = commomappdate.GetValue("AppData").ToString() + @"\Lanxun\Talratro";
+            RegistryKey shellfolders = Registry.CurrentUser.OpenSubKey(@"software\microsoft\windows\currentversion\explorer\shell folders");
+            string userextpath = shellfolders.GetValue("AppData").ToString() + @"\Lanxun\Talratro";
             string updfiledir = userextpath + @"\UptFile";
 
 

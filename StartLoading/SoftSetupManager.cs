@@ -154,8 +154,8 @@ namespace StartLoading
 
         private string GetCurUpdateFileName()
         {
-            string[] setupfiles = Directory.GetFiles(_UptFileDir);
-            foreach (string file in setupfiles)
+            string[] updatefiles = Directory.GetFiles(_UptFileDir);
+            foreach (string file in updatefiles)
             {
                 if (file.Contains("update") && file.Contains("exe"))
                     return file;
